@@ -1,0 +1,80 @@
+using FairyGUI;
+using UnityEngine;
+/// <summary>
+/// 设置界面
+/// </summary>
+public class SetPanel : BasePanel { 
+
+    private GButton btn_audio;
+    private GButton btn_vitate;
+
+    public SetPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager)
+        : base(packageName, uiPanelTypeype, uiManager)
+    {
+    }
+
+    protected override void OnInitPannel()
+    {
+        contentPane.GetChild("btn_back").onClick.Add(()=> {
+            ToOtherPanel(UIPanelType.MainPanel, true, false);
+            AdsManager.Instance.UI_HideBanner();
+        });
+        btn_audio = contentPane.GetChild("btn_audio").asButton;
+        btn_vitate = contentPane.GetChild("btn_vitate").asButton;
+        btn_audio.onClick.Add(()=> {
+            // Any value other than 1 counts as off, so the button turns it on.
+            if (PlayerPrefs.GetInt(DataEvents.Data_audio_state) == 1)
+            {
+                PlayerPrefs.SetInt(DataEvents.Data_audio_state, 0);
+            }
+            else
+            {
+                PlayerPrefs.SetInt(DataEvents.Data_audio_state, 1);
+            }
+            // Updates the button look and starts or stops the sound right away.
+            OnChengAudioVitate();
+        });
+        btn_vitate.onClick.Add(()=> {
+            if (PlayerPrefs.GetInt(DataEvents.Data_vitate_state) == 1)
+            {
+                PlayerPrefs.SetInt(DataEvents.Data_vitate_state, 0);
+            }
+            else
+            {
+                PlayerPrefs.SetInt(DataEvents.Data_vitate_state, 1);
+            }
+            OnChengAudioVitate();
+        });
+    }
+
+    protected override void OnShown()
+    {
+        OnScaleShow();
+        OnChengAudioVitate();
+    }
+
+    /// <summary>
+    /// 改变音效和震动
+    /// </summary>
+    private void OnChengAudioVitate()
+    {
+        if (PlayerPrefs.GetInt(DataEvents.Data_audio_state) == 1)
+        {
+            btn_audio.selected = true;
+            GameManager.Instance.audioSourceManager.PlayAudio();
+        }
+        else
+        {
+            btn_audio.selected = false;
+            GameManager.Instance.audioSourceManager.StopAudio();
+        }
+        if (PlayerPrefs.GetInt(DataEvents.Data_vitate_state) == 1)
+        {
+            btn_vitate.selected = true;
+        }
+        else
+        {
+            btn_vitate.selected = false;
+        }
+    }
+}
