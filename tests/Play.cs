@@ -1,0 +1,38 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game through the example's command class, from a clean engine.
+/// </summary>
+public static class Play
+{
+    /// <summary>A new start of the program; fresh also clears the saved file.</summary>
+    public static GameConsole Start(StringWriter output = null, bool fresh = true)
+    {
+        EngineHost.Reset();
+        if (fresh) PlayerPrefs.DeleteAll();
+        var game = new GameConsole(output ?? new StringWriter());
+        game.Start();
+        return game;
+    }
+
+    /// <summary>Started, loaded and past the intro, on the main screen.</summary>
+    public static GameConsole MainScreen(StringWriter output = null)
+    {
+        GameConsole game = Start(output);
+        game.Wait(2);
+        game.Run("click btn_tiaozhan");
+        return game;
+    }
+
+    /// <summary>What the show command prints now.</summary>
+    public static string Screen(GameConsole game, StringWriter output)
+    {
+        output.GetStringBuilder().Clear();
+        game.Run("show");
+        return output.ToString();
+    }
+}
