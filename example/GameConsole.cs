@@ -120,19 +120,22 @@ public class GameConsole
         }
         PlayerController players = PlayerController.GetInstance();
         if (players == null || !players.player) return;
-        output.WriteLine("player " + players.player.transform.position);
+        output.WriteLine("player " + HeadBar(players.player) + " " + players.player.transform.position);
         for (int i = 0; i < players.enemy_list.Count; i++)
         {
             GameObject e = players.enemy_list[i];
-            output.WriteLine("enemy " + (i + 1) + " " + (e.activeSelf ? e.transform.position.ToString() : "out"));
+            output.WriteLine("enemy " + (i + 1) + " " + HeadBar(e) + " " + (e.activeSelf ? e.transform.position.ToString() : "out"));
         }
     }
+
+    static string HeadBar(GameObject top) => top.transform.Find("HeadBar").GetComponent<UIPanel>().ui.GetChild("title").text;
 
     void PrintChildren(GComponent parent, string indent)
     {
         for (int i = 0; i < parent.numChildren; i++)
         {
             GObject child = parent.GetChildAt(i);
+            if (parent is GList && (child as GComponent)?.numChildren == 0) continue;
             output.WriteLine(indent + child.name + Details(child));
             if (child is GComponent com) PrintChildren(com, indent + "  ");
         }
@@ -143,6 +146,7 @@ public class GameConsole
         var parts = new List<string>();
         if (!string.IsNullOrEmpty(o.text)) parts.Add("\"" + o.text + "\"");
         if (o.icon != null) parts.Add("icon=" + o.icon);
+        if (o is GList list) parts.Add(list.numItems + " items");
         if (o is GButton b && b.selected) parts.Add("selected");
         if (!o.visible) parts.Add("hidden");
         if (o is GLoader l) parts.Add("url=" + l.url + " color=" + l.color);
