@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using FairyGUI;
 using UnityEngine;
 using Xunit;
 
@@ -9,12 +11,14 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    /// <summary>A new start of the program; fresh also clears the saved file.</summary>
+    /// <summary>A new start of the program; fresh also clears the saved file. The game's and the stand-ins' lines go to output too.</summary>
     public static GameConsole Start(StringWriter output = null, bool fresh = true)
     {
         EngineHost.Reset();
         if (fresh) PlayerPrefs.DeleteAll();
-        var game = new GameConsole(output ?? new StringWriter());
+        output ??= new StringWriter();
+        Console.SetOut(output);
+        var game = new GameConsole(output);
         game.Start();
         return game;
     }
@@ -26,6 +30,14 @@ public static class Play
         game.Wait(2);
         game.Run("click btn_tiaozhan");
         return game;
+    }
+
+    /// <summary>The shown panel of that package.</summary>
+    public static GComponent Panel(string package)
+    {
+        for (int i = 0; i < GRoot.inst.numChildren; i++)
+            if (GRoot.inst.GetChildAt(i).resourceURL == "ui://" + package + "/Main") return (GComponent)GRoot.inst.GetChildAt(i);
+        return null;
     }
 
     /// <summary>What the show command prints now.</summary>
