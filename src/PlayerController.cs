@@ -154,15 +154,15 @@ public class PlayerController : MonoBehaviour
         totalCount = totalCount >= 20 ? 20 : totalCount;
 
     
-        if (totalCount >= 4) { play_scene.transform.localScale = Vector3.one * 1.5f; }
-         else if (totalCount >= 6) { play_scene.transform.localScale = Vector3.one * 2f; }
-        else if (totalCount >= 8) { play_scene.transform.localScale = Vector3.one * 3f; }
-        else if (totalCount >= 10) { play_scene.transform.localScale = Vector3.one * 4f; }
-        else if (totalCount >= 12) { play_scene.transform.localScale = Vector3.one * 5f; }
-        else if (totalCount >= 14) { play_scene.transform.localScale = Vector3.one * 6f; }
-        else if (totalCount >= 16) { play_scene.transform.localScale =Vector3.one * 7f; }
+        if (totalCount >= 20) { play_scene.transform.localScale = Vector3.one * 9f; }
         else if (totalCount >= 18) { play_scene.transform.localScale = Vector3.one * 8f; }
-        else if (totalCount >= 20) { play_scene.transform.localScale = Vector3.one * 9f; }    
+        else if (totalCount >= 16) { play_scene.transform.localScale =Vector3.one * 7f; }
+        else if (totalCount >= 14) { play_scene.transform.localScale = Vector3.one * 6f; }
+        else if (totalCount >= 12) { play_scene.transform.localScale = Vector3.one * 5f; }
+        else if (totalCount >= 10) { play_scene.transform.localScale = Vector3.one * 4f; }
+        else if (totalCount >= 8) { play_scene.transform.localScale = Vector3.one * 3f; }
+        else if (totalCount >= 6) { play_scene.transform.localScale = Vector3.one * 2f; }
+         else if (totalCount >= 4) { play_scene.transform.localScale = Vector3.one * 1.5f; }
 
         yield return new WaitForSeconds(0.1f);
 

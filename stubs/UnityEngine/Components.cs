@@ -68,6 +68,7 @@ namespace UnityEngine
             .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
     }
 
+    /// <summary>Nothing is heard: playing a clip writes its name as a line.</summary>
     public class AudioSource : Behaviour
     {
         bool playing;
@@ -75,8 +76,13 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool isPlaying => playing && clip != null;
-        public void Play() => playing = true;
         public void Pause() => playing = false;
+
+        public void Play()
+        {
+            playing = true;
+            if (clip != null) Console.WriteLine("[Audio] " + clip.name);
+        }
     }
 
     public class ParticleSystem : Component
