@@ -64,8 +64,8 @@ public class GameOverPanel : BasePanel
         // A change of 0 only reads the saved gold total and leaves it as it is.
         contentPane.GetChild("btn_gold").asButton.title = DataManager.GetChangeGold(0).ToString();
         c_state.selectedIndex = GameManager.Instance.success_failed;
-        // Ends any ad trial of a top and puts the selection back on the previous id, so a trial
-        // lasts one match.
+        // Ends any ad trial of a top and saves the selection back on the previous id; OnBack hands
+        // it to GameManager, so a trial lasts one match.
         DataManager.OnCleanTuoLuo();
         OnScaleShow();
         int winNumber = PlayerPrefs.GetInt(DataEvents.SuccessNumber);
@@ -111,6 +111,7 @@ public class GameOverPanel : BasePanel
     /// </summary>
     private void OnBack()
     {
+        GameManager.Instance.selectTuoLuoId = PlayerPrefs.GetInt(DataEvents.SelectTuoLuoId);
         this._uiManager.MainUIManager();
         GameManager.Instance.audioSourceManager.ChangeBGM(0, 60);
         AdsManager.Instance.UI_HideBanner();

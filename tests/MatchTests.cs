@@ -7,16 +7,6 @@ public class MatchTests
 {
     static PlayerController Players => PlayerController.GetInstance();
 
-    /// <summary>A match started with that many saved wins, played until steering is on.</summary>
-    static GameConsole Battle(StringWriter output, int wins = 0)
-    {
-        GameConsole game = Play.MainScreen(output);
-        PlayerPrefs.SetInt(DataEvents.SuccessNumber, wins);
-        game.Run("click btn_start");
-        for (int i = 0; i < 1800 && !InputManager.GetInstance().isBattle; i++) game.Wait(GameConsole.Frame);
-        return game;
-    }
-
     static Rigidbody Body(GameObject top) => top.GetComponent<Rigidbody>();
 
     [Fact]
@@ -55,7 +45,7 @@ public class MatchTests
     public void DragMovesThePlayerAtFourUnitsASecondThenItDrifts()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output);
+        GameConsole game = Play.Battle(output);
         game.Run("drag 100 0 0.5");
         Assert.InRange(Players.player.transform.position.x, 1.95f, 2.1f);
         Assert.Equal(0f, Players.player.transform.position.z, 3);
@@ -67,8 +57,9 @@ public class MatchTests
     public void HitPushesApartAndAFallAfterItIsAKill()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output);
+        GameConsole game = Play.Battle(output);
         GameObject enemy = Players.enemy_list[0];
+        enemy.transform.position = new Vector3(3, 1, 0);
         game.Run("hit 1");
         Assert.Equal(3f, Body(enemy).velocity.magnitude, 3);
         Assert.Equal(1.5f, Body(Players.player).velocity.magnitude, 3);
@@ -95,8 +86,9 @@ public class MatchTests
     public void HitWithVibrationOffNeitherVibratesNorSounds()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output);
+        GameConsole game = Play.Battle(output);
         PlayerPrefs.SetInt(DataEvents.Data_vitate_state, 0);
+        Players.enemy_list[0].transform.position = new Vector3(3, 1, 0);
         game.Run("hit 1");
         Assert.DoesNotContain("[Vibration] vibrate", output.ToString());
         Assert.DoesNotContain("[Audio] battle", output.ToString());
@@ -107,7 +99,7 @@ public class MatchTests
     public void OnlyThePlayersLastHitMakesADeathAKill()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output, wins: 3);
+        GameConsole game = Play.Battle(output, wins: 3);
         game.Run("fall 1");
         game.Run("hit 2");
         game.Run("bump 2 3");
@@ -122,7 +114,7 @@ public class MatchTests
     public void TriggerZoneKillsAndCountsTheLastHit()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output, wins: 3);
+        GameConsole game = Play.Battle(output, wins: 3);
         game.Run("hit 1");
         game.Run("trigger 1");
         Assert.Equal(1, Players.fire_enemy_number);
@@ -136,7 +128,7 @@ public class MatchTests
     public void GrowthAndKillIconStopAtTheirCapsInAFullWave()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output, wins: 60);
+        GameConsole game = Play.Battle(output, wins: 60);
         Assert.Equal(20, Players.enemy_list.Count);
         Assert.Equal(9f, Players.play_scene.transform.localScale.x);
         for (int n = 1; n <= 16; n++)
@@ -154,7 +146,7 @@ public class MatchTests
     [Fact]
     public void WaveAndArenaGrowWithWins()
     {
-        Battle(new StringWriter(), wins: 12);
+        Play.Battle(new StringWriter(), wins: 12);
         Assert.Equal(6, Players.enemy_list.Count);
         Assert.Equal(2f, Players.play_scene.transform.localScale.x);
     }
@@ -163,7 +155,7 @@ public class MatchTests
     public void LastDeathFreezesZoomsAtHalfSpeedAndOpensTheWin()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output);
+        GameConsole game = Play.Battle(output);
         game.Run("fall 1");
         game.Run("hit 2");
         game.Run("fall 2");
@@ -183,7 +175,7 @@ public class MatchTests
     public void PlayerFallingOpensTheLossAfterHalfASecond()
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output);
+        GameConsole game = Play.Battle(output);
         game.Run("fall player");
         Assert.False(InputManager.GetInstance().isBattle);
         Assert.Contains("[HFMob] game failed 1", output.ToString());
@@ -199,7 +191,7 @@ public class MatchTests
     public void TestButtonsOpenTheResultsAtOnce(string button, int page)
     {
         var output = new StringWriter();
-        GameConsole game = Battle(output);
+        GameConsole game = Play.Battle(output);
         game.Run("click " + button);
         Assert.Contains("[ui://GameOverPanel/Main] c_state=" + page, Play.Screen(game, output));
     }

@@ -32,6 +32,16 @@ public static class Play
         return game;
     }
 
+    /// <summary>From the main screen, a match started (with that many saved wins, if given), played until steering is on.</summary>
+    public static GameConsole Battle(StringWriter output, int? wins = null, GameConsole game = null)
+    {
+        game ??= MainScreen(output);
+        if (wins is int saved) PlayerPrefs.SetInt(DataEvents.SuccessNumber, saved);
+        game.Run("click btn_start");
+        for (int i = 0; i < 1800 && !InputManager.GetInstance().isBattle; i++) game.Wait(GameConsole.Frame);
+        return game;
+    }
+
     /// <summary>The shown panel of that package.</summary>
     public static GComponent Panel(string package)
     {
