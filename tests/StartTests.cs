@@ -26,8 +26,7 @@ public class StartTests
     public void BootLoadsTablesSavesDefaultsAndPlaysMenuMusic()
     {
         GameConsole game = Play.Start();
-        game.Wait(2);
-        game.Wait(1);
+        game.Wait(3);
         Assert.Equal(15, DataManager.cfg_tuoluobase_list.Count);
         Assert.Equal(15, DataManager.cfg_EnemyBase_list.Count);
         Assert.True(DataManager.cfg_nameBase_list.Count >= 20);

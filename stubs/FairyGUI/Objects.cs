@@ -17,7 +17,6 @@ namespace FairyGUI
         public Vector3 position;
         public Vector2 scale = Vector2.one;
         public float width, height;
-        public bool isDisposed { get; private set; }
         public EventListener onClick { get; } = new EventListener();
 
         /// <summary>"ui://Package/Item" of an object made from a package item.</summary>
@@ -47,7 +46,6 @@ namespace FairyGUI
 
         public virtual void Dispose()
         {
-            isDisposed = true;
             parent?.RemoveChild(this);
         }
     }
