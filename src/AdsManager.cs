@@ -65,9 +65,9 @@ public class AdsManager : MonoBehaviour
     private void OnRewardedVideoComplete(bool success)
     {
         Debug.Log("[激励]广告完成，领取奖励结果: " + success);
-        // Broadcasts whatever the success flag is, so listeners get the reward message even for an
-        // unsuccessful result.
-        Messenger.Broadcast(event_reward);
+        // Only a finished ad pays: closing or skipping it early broadcasts nothing.
+        if (success)
+            Messenger.Broadcast(event_reward);
     }
     /// <summary>
     /// 插屏广告

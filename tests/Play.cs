@@ -15,6 +15,7 @@ public static class Play
     public static GameConsole Start(StringWriter output = null, bool fresh = true)
     {
         EngineHost.Reset();
+        HF.Mob.HFMob.RewardedVideoWatched = true;
         if (fresh) PlayerPrefs.DeleteAll();
         output ??= new StringWriter();
         Console.SetOut(output);

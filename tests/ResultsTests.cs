@@ -86,13 +86,18 @@ public class ResultsTests
     }
 
     [Fact]
-    public void RewardAdPaysThreeTimesOnceAndBackPaysNothing()
+    public void RewardAdPaysThreeTimesOnceWhenWatchedAndBackPaysNothing()
     {
         var output = new StringWriter();
         GameConsole game = Win(output);
         int gold = Shown("txt_jinbi");
+        HF.Mob.HFMob.RewardedVideoWatched = false;
         game.Run("click btn_ads");
         Assert.Contains("[HFMob] rewarded video", output.ToString());
+        Assert.Equal(0, Gold);
+        Assert.NotNull(Play.Panel("GameOverPanel"));
+        HF.Mob.HFMob.RewardedVideoWatched = true;
+        game.Run("click btn_ads");
         Assert.Equal(3 * gold, Gold);
         Assert.Contains("[ui://MainPanel/Main]", Play.Screen(game, output));
 

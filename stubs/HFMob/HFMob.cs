@@ -1,5 +1,6 @@
 // Stand-in for the HF.Mob ad and analytics SDK (not rebuilt): every ad is reported available,
-// showing one writes a line, a rewarded video calls back with true at once, and analytics events
+// showing one writes a line, a rewarded video calls back at once (true: watched to the end; a test
+// sets RewardedVideoWatched to false to play a player who closes it early), and analytics events
 // are written as lines.
 using System;
 
@@ -13,8 +14,9 @@ namespace HF.Mob
         public static bool IsAdsServiceEnabled() => true;
         public static bool IsAnalyticsEnabled() => true;
 
+        public static bool RewardedVideoWatched = true;
         public static bool IsRewardedVdieoAdAvailable(int placement) => true;
-        public static void ShowRewardedVideoAd(int placement, Action<bool> onComplete) { Line("rewarded video " + placement); onComplete(true); }
+        public static void ShowRewardedVideoAd(int placement, Action<bool> onComplete) { Line("rewarded video " + placement); onComplete(RewardedVideoWatched); }
         public static bool IsInterstitialAdAvailable() => true;
         public static void ShowInterstitialAd(Action onClosed) { Line("interstitial"); onClosed?.Invoke(); }
         public static bool IsFullscreenVideoAdAvailable() => true;
