@@ -175,7 +175,7 @@ public class MoveEnemy : MonoBehaviour
             // Disabled before deactivation so no further trigger or collision can count this death
             // twice. Any trigger kills, whatever its tag.
             GetComponent<SphereCollider>().enabled = false;
-            DOTween.KillAll(transform);
+            DOTween.Kill(transform);
             GameObject game = Instantiate(Resources.Load<GameObject>("Effects/Die"));
             game.transform.position = transform.position + new Vector3(0, 0.5f, 0);
             Destroy(game, 2f);

@@ -116,7 +116,11 @@ public class MatchTests
         var output = new StringWriter();
         GameConsole game = Play.Battle(output, wins: 3);
         game.Run("hit 1");
+        game.Run("drag 100 0 0.5");
+        float lag = Players.player.transform.position.x - Camera.main.transform.position.x;
         game.Run("trigger 1");
+        // The camera's follow tween goes on: it still trails the player, not snapped to its end.
+        Assert.InRange(Players.player.transform.position.x - Camera.main.transform.position.x, lag / 2, lag);
         Assert.Equal(1, Players.fire_enemy_number);
         Assert.Equal(2, Players.totalCount);
         Assert.False(Players.enemy_list[0].activeSelf);

@@ -11,7 +11,7 @@ namespace DG.Tweening
 
     public class Tweener
     {
-        readonly UnityEngine.Object target;
+        internal readonly UnityEngine.Object target;
         readonly Func<Vector3> getter;
         readonly Action<Vector3> setter;
         readonly Vector3 end;
@@ -76,10 +76,15 @@ namespace DG.Tweening
     public static class DOTween
     {
         /// <summary>Kills every tween; with complete, each first jumps to its end and calls OnComplete.</summary>
-        public static int KillAll(bool complete = false)
+        public static int KillAll(bool complete = false) => KillWhere(t => true, complete);
+
+        /// <summary>Kills the tweens of that target only, as KillAll does.</summary>
+        public static int Kill(object targetOrId, bool complete = false) => KillWhere(t => ReferenceEquals(t.target, targetOrId), complete);
+
+        static int KillWhere(Predicate<Tweener> match, bool complete)
         {
-            Tweener[] all = DOTweenComponent.Instance.tweens.ToArray();
-            DOTweenComponent.Instance.tweens.Clear();
+            Tweener[] all = DOTweenComponent.Instance.tweens.FindAll(match).ToArray();
+            DOTweenComponent.Instance.tweens.RemoveAll(match);
             foreach (Tweener t in all) t.killed = true;
             if (complete) foreach (Tweener t in all) t.Complete();
             return all.Length;
