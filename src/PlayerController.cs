@@ -73,7 +73,9 @@ public class PlayerController : MonoBehaviour
 
         //创建玩家数据
         OnCreterPlayer();
-        // Enemies appear over time; atCount rises with each one, and GameLink polls it.
+        // Enemies appear over time; atCount rises with each one, and GameLink polls it. A wave
+        // still spawning from the last match is stopped first.
+        StopAllCoroutines();
         StartCoroutine(OnGameReset());
     }
 

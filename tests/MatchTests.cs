@@ -156,6 +156,23 @@ public class MatchTests
     }
 
     [Fact]
+    public void ALossWhileTheWaveSpawnsStopsItBeforeTheNextMatch()
+    {
+        var output = new StringWriter();
+        GameConsole game = Play.MainScreen(output);
+        PlayerPrefs.SetInt(DataEvents.SuccessNumber, 30);
+        game.Run("click btn_start");
+        game.Wait(2);
+        game.Run("fall player");
+        game.Wait(0.6f);
+        game.Run("click btn_jixu");
+        Play.Battle(output, game: game);
+        game.Wait(10);
+        Assert.Equal(12, Players.enemy_list.Count);
+        Assert.Equal(12, Players.atCount);
+    }
+
+    [Fact]
     public void LastDeathFreezesZoomsAtHalfSpeedAndOpensTheWin()
     {
         var output = new StringWriter();

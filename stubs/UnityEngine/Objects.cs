@@ -187,6 +187,8 @@ namespace UnityEngine
             if (Advance(r)) routines.Add(r);
         }
 
+        public void StopAllCoroutines() => routines.Clear();
+
         static bool Advance(Routine r)
         {
             if (!r.body.MoveNext()) return false;
