@@ -39,7 +39,7 @@ public class MoveEnemy : MonoBehaviour
         if (!isdie)
         {
             isMove = true;
-            int index = UnityEngine.Random.Range(0, ScenePos.GetInstance().list_vec.Count - 1);
+            int index = UnityEngine.Random.Range(0, ScenePos.GetInstance().list_vec.Count);
             // The integer Range returns 0–99, so values 81–99 give a 19% chance of heading for the
             // player.
             if (UnityEngine.Random.Range(0, 100) > 80)
@@ -107,9 +107,8 @@ public class MoveEnemy : MonoBehaviour
                 // Records who hit last. CheckEnemyNumber only counts a death as a player kill when
                 // this is 1.
                 enemy_or_player = 1;
-                // KillAll stops every running tween, including other enemies' moves and camera
-                // moves, not just this one.
-                DOTween.KillAll(false);
+                // Stops this enemy's own move only; other enemies' moves and camera moves go on.
+                DOTween.Kill(transform);
                 Vector3 ss = transform.position - collision.contacts[0].point;
                 Direction = ss;
                 ss.y = 0;
@@ -138,7 +137,7 @@ public class MoveEnemy : MonoBehaviour
             else if (collision.collider.tag == "Enemy")
             {
                 enemy_or_player = 0;
-                DOTween.KillAll(false);
+                DOTween.Kill(transform);
                 Vector3 ss = transform.position - collision.contacts[0].point;
                 Direction = ss;
                 Direction.y = 0;
