@@ -15,7 +15,7 @@ public class GameFirePanel : BasePanel
     int fire_number;
 
 
-    public GameFirePanel( string packageName,  UIPanelType uiPanelTypeype,  UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public GameFirePanel( string packageName,  UIPanelType uiPanelType,  UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
         Instace = this;
     }

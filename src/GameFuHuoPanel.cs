@@ -6,7 +6,7 @@ public class GameFuHuoPanel : BasePanel
     FairyGUI.GButton btn_fuhuo;
     public float fuhuo_time;
     bool isadsShow = false;
-    public GameFuHuoPanel( string packageName,  UIPanelType uiPanelTypeype,  UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public GameFuHuoPanel( string packageName,  UIPanelType uiPanelType,  UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
     }
 

@@ -19,7 +19,7 @@ public class GameLink : BasePanel
     FairyGUI.GTextField txt_tips;
     
 
-    public GameLink( string packageName,  UIPanelType uiPanelTypeype,  UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public GameLink( string packageName,  UIPanelType uiPanelType,  UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
     }
 

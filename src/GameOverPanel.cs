@@ -21,8 +21,8 @@ public class GameOverPanel : BasePanel
     private int addGold;
     public int peoplle;
 
-    public GameOverPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager)
-        : base(packageName, uiPanelTypeype, uiManager)
+    public GameOverPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
+        : base(packageName, uiPanelType, uiManager)
     {
     }
 

@@ -13,8 +13,8 @@ public class MainPanel : BasePanel
     private GButton btn_chengji;
     private GTextField txt_name;
 
-    public MainPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager)
-        : base(packageName, uiPanelTypeype, uiManager)
+    public MainPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
+        : base(packageName, uiPanelType, uiManager)
     {
         // Set by the constructor. ShopPanel calls OnCreatePlayer through it, so the main panel has
         // to be built before the shop is used.

@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class OneTimePanel : BasePanel { 
 
-    public OneTimePanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager)
-        : base(packageName, uiPanelTypeype, uiManager)
+    public OneTimePanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
+        : base(packageName, uiPanelType, uiManager)
     {
     }
 

@@ -17,8 +17,8 @@ public class ShopPanel : BasePanel
     private GButton btn_use;
     private GButton btn_buy;
     private int _adsSelectID;
-    public ShopPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager)
-        : base(packageName, uiPanelTypeype, uiManager)
+    public ShopPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
+        : base(packageName, uiPanelType, uiManager)
     {
     }
 

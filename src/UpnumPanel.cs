@@ -7,8 +7,8 @@ using UnityEngine;
 public class UpnumPanel : BasePanel
 {
     private GTextField txt_tips;
-    public UpnumPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager)
-        : base(packageName, uiPanelTypeype, uiManager)
+    public UpnumPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
+        : base(packageName, uiPanelType, uiManager)
     {
     }
 
