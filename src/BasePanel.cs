@@ -32,7 +32,7 @@ public class BasePanel
             UIPackage.AddPackage("UI/" + packageName);
             contentPane = UIPackage.CreateObject(packageName, "Main").asCom;
             contentPane.MakeFullScreen();
-            OnInitPannel();
+            OnInitPanel();
             Timers.inst.AddUpdate(OnTimerUpdate);
         }
         GRoot.inst.AddChild(contentPane);
@@ -62,7 +62,7 @@ public class BasePanel
     /// <summary>
     /// 初始化面板
     /// </summary>
-    protected virtual void OnInitPannel() { }
+    protected virtual void OnInitPanel() { }
 
     /// <summary>
     /// 每次显示

@@ -8,7 +8,7 @@ public class GameFirePanel : BasePanel
     /// <summary>
     /// Set in the constructor, so the panel is reachable before it is first shown.
     /// </summary>
-    public static GameFirePanel Instace;
+    public static GameFirePanel Instance;
     Transition t_up;
 
     //击杀的陀螺数量
@@ -17,10 +17,10 @@ public class GameFirePanel : BasePanel
 
     public GameFirePanel( string packageName,  UIPanelType uiPanelType,  UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
-        Instace = this;
+        Instance = this;
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         t_up = contentPane.GetTransition("t_up");
 

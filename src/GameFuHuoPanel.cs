@@ -10,7 +10,7 @@ public class GameFuHuoPanel : BasePanel
     {
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         btn_fuhuo = contentPane.GetChild("btn_fuhuo").asButton;
         btn_fuhuo.onClick.Add(delegate ()

@@ -23,7 +23,7 @@ public class GameLink : BasePanel
     {
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         txt_pp = contentPane.GetChild("txt_pp").asTextField;        
         txt_name = contentPane.GetChild("txt_name").asTextField;

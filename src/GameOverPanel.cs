@@ -26,7 +26,7 @@ public class GameOverPanel : BasePanel
     {
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         contentPane.GetChild("btn_back").onClick.Add(() =>
         {

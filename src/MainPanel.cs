@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class MainPanel : BasePanel
 {
-    public static MainPanel Instace;
+    public static MainPanel Instance;
     private GGraph holder;
     private GoWrapper wrapper;
     private GButton btn_gold;
@@ -18,9 +18,9 @@ public class MainPanel : BasePanel
     {
         // Set by the constructor. ShopPanel calls OnCreatePlayer through it, so the main panel has
         // to be built before the shop is used.
-        Instace = this;
+        Instance = this;
     }
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         btn_gold = this.contentPane.GetChild("btn_gold").asButton;
         btn_chengji = this.contentPane.GetChild("btn_chengji").asButton;

@@ -214,8 +214,8 @@ public class MoveEnemy : MonoBehaviour
             PlayerController.GetInstance().player.transform.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePosition;
             InputManager.GetInstance().isBattle = false;
 
-            GameFirePanel.Instace.OnSuccessUI();
+            GameFirePanel.Instance.OnSuccessUI();
         }
-        GameFirePanel.Instace.OnChengTuoLtoNumber();
+        GameFirePanel.Instance.OnChengTuoLtoNumber();
     }
 }

@@ -10,7 +10,7 @@ public class OneTimePanel : BasePanel {
     {
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         contentPane.GetChild("btn_tiaozhan").onClick.Add(()=> {
             // Opens the main panel. The flags are the same as the other back buttons use.

@@ -9,7 +9,7 @@ public class PlayerColl : MonoBehaviour
         // Any contact with the Plane ends the round as a failure.
         if (collision.gameObject.tag == "Plane")
         {
-            GameFirePanel.Instace.OnFailedUI();
+            GameFirePanel.Instance.OnFailedUI();
         }
     }
     private bool ismove;

@@ -13,7 +13,7 @@ public class SetPanel : BasePanel {
     {
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         contentPane.GetChild("btn_back").onClick.Add(()=> {
             ToOtherPanel(UIPanelType.MainPanel, true, false);

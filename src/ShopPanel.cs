@@ -22,7 +22,7 @@ public class ShopPanel : BasePanel
     {
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         contentPane.GetChild("btn_back").onClick.Add(() =>
         {
@@ -122,7 +122,7 @@ public class ShopPanel : BasePanel
             Debug.Log("使用陀螺==="+ _tuluoId);
             GameManager.Instance.selectTuoLuoId = _tuluoId;
             PlayerPrefs.SetInt(DataEvents.SelectTuoLuoId, _tuluoId);
-            MainPanel.Instace.OnCreatePlayer(_tuluoId);
+            MainPanel.Instance.OnCreatePlayer(_tuluoId);
             OnSendTipBoxUI("选择成功");
             OnSelectTuoLuo();
         });
@@ -139,7 +139,7 @@ public class ShopPanel : BasePanel
         PlayerPrefs.SetInt(DataEvents.TuoLuoShopId_ + _adsSelectID, 2);
         GameManager.Instance.selectTuoLuoId = _adsSelectID;
         PlayerPrefs.SetInt(DataEvents.SelectTuoLuoId, _adsSelectID);
-        MainPanel.Instace.OnCreatePlayer(_adsSelectID);
+        MainPanel.Instance.OnCreatePlayer(_adsSelectID);
         tuoluo_list.RefreshVirtualList();
         OnSelectTuoLuo();
     }

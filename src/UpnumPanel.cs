@@ -12,7 +12,7 @@ public class UpnumPanel : BasePanel
     {
     }
 
-    protected override void OnInitPannel()
+    protected override void OnInitPanel()
     {
         contentPane.GetChild("btn_close").onClick.Add(() => {
             ToOtherPanel(UIPanelType.MainPanel,true, false);
