@@ -72,7 +72,7 @@ public class AdsManager : MonoBehaviour
     /// <summary>
     /// 插屏广告
     /// </summary>
-    public void UI_ShowIntersitial()
+    public void UI_ShowInterstitial()
     {
         if (HFMob.IsInterstitialAdAvailable())
         {
@@ -195,7 +195,7 @@ public class AdsManager : MonoBehaviour
         }
     }
 
-    public void OnStar(int level)
+    public void OnStart(int level)
     {
         //开始
         HFMob.OnGameStarted(level.ToString());

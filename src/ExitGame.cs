@@ -8,7 +8,7 @@ using DG.Tweening;
 public class ExitGame : MonoBehaviour
 {
     private bool fading = false;
-    private float startFadingTimep = 0f;
+    private float startFadingTime = 0f;
     private float time_f;
     void Start()
     {
@@ -21,11 +21,11 @@ public class ExitGame : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             // The first Escape press starts a 0.5 second window. A second press inside it quits.
-            // startFadingTimep only serves as the "armed" flag, and time_f measures the window.
-            if (startFadingTimep == 0f)
+            // startFadingTime only serves as the "armed" flag, and time_f measures the window.
+            if (startFadingTime == 0f)
             {
 
-                startFadingTimep = Time.time;
+                startFadingTime = Time.time;
 
                 fading = true;
             }
@@ -44,7 +44,7 @@ public class ExitGame : MonoBehaviour
             time_f += Time.deltaTime;
             if (time_f > 0.5f)
             {
-                startFadingTimep = 0f;
+                startFadingTime = 0f;
                 time_f = 0;
                 fading = false;
             }

@@ -51,13 +51,13 @@ public class GameFirePanel : BasePanel
 
         CameraManager.GetInstance().OnMoveActionToGame();
 
-        OnChengTuoLtoNumber();
+        OnChangeTuoLuoNumber();
 
         // Ad progress hook keyed by the saved player level.
-        AdsManager.Instance.OnStar(PlayerPrefs.GetInt(DataEvents.Player_level));
+        AdsManager.Instance.OnStart(PlayerPrefs.GetInt(DataEvents.Player_level));
     }
 
-    public void OnChengTuoLtoNumber()
+    public void OnChangeTuoLuoNumber()
     {
 
         contentPane.GetChild("txt_info").text = "击杀:" + PlayerController.GetInstance().fire_enemy_number +

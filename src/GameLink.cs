@@ -14,7 +14,7 @@ public class GameLink : BasePanel
     /// <summary>
     /// Makes sure the delayed switch is scheduled only once per showing.
     /// </summary>
-    bool isConplete = false;
+    bool isComplete = false;
 
     FairyGUI.GTextField txt_tips;
     
@@ -40,7 +40,7 @@ public class GameLink : BasePanel
 
 
         // Reset so each showing tracks the new wave.
-        isConplete = false;
+        isComplete = false;
         btn_jinbi.title = DataManager.GetChangeGold(0) + "";
         btn_jiangbei.title = PlayerPrefs.GetInt(DataEvents.SuccessNumber) + "胜"+ PlayerPrefs.GetInt(DataEvents.Failednumber) + "败";
     }
@@ -54,7 +54,7 @@ public class GameLink : BasePanel
     void OnGetDataInfo()
     {
 
-        if (!isConplete)
+        if (!isComplete)
         {
             // Polled every frame, e.g. "(3/6)" while the third of six enemies is in.
             txt_pp.text = "(" + PlayerController.GetInstance().GetAtNumber() + "/" + PlayerController.GetInstance().GetTotalNumber() + ")";
@@ -66,7 +66,7 @@ public class GameLink : BasePanel
             // name on screen briefly.
             if (PlayerController.GetInstance().GetAtNumber() == PlayerController.GetInstance().GetTotalNumber()) {
 
-                isConplete = true;
+                isComplete = true;
                 GTween.DelayedCall(0.5f).OnComplete(() =>
                 {
                     Debug.Log("敌人加载完成===========================");

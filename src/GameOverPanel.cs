@@ -19,7 +19,7 @@ public class GameOverPanel : BasePanel
     private GButton btn_ads;
     private GButton btn_jixu;
     private int addGold;
-    public int peoplle;
+    public int people;
 
     public GameOverPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
         : base(packageName, uiPanelType, uiManager)
@@ -72,7 +72,7 @@ public class GameOverPanel : BasePanel
         int failedNumber = PlayerPrefs.GetInt(DataEvents.Failednumber);
         // Count shown for the next match, from wins before this result is saved: 5 wins gives 2 +
         // 5/3 = 3. OnBack compares it with the saved count to see if it went up.
-        peoplle = 2+winNumber / 3;
+        people = 2+winNumber / 3;
         this.txt_jisha.text = PlayerController.GetInstance().fire_enemy_number.ToString();
         int player_level = PlayerPrefs.GetInt(DataEvents.Player_level);
         if (GameManager.Instance.success_failed == 0)
@@ -118,7 +118,7 @@ public class GameOverPanel : BasePanel
 
         // The tip opens only when this win pushed wins/3 up, for example 5 to 6 wins gives 3 to 4.
         // A loss never opens it.
-        if((2 + PlayerPrefs.GetInt(DataEvents.SuccessNumber) / 3 )> peoplle)
+        if((2 + PlayerPrefs.GetInt(DataEvents.SuccessNumber) / 3 )> people)
         {
             // Short delay so the tip opens after the main UI has been set up.
             GTween.DelayedCall(0.1f).OnComplete(() => {

@@ -13,7 +13,7 @@ public static class MathChange
     /// </summary>
     /// <param name="strTotal">字符串数值</param>
     /// <returns></returns>
-    public static string OnChangeGlodNumber(string strTotal)
+    public static string OnChangeGoldNumber(string strTotal)
     {
         // Parse throws on text that is not an integer.
         BigInteger big = BigInteger.Parse(strTotal);

@@ -216,6 +216,6 @@ public class MoveEnemy : MonoBehaviour
 
             GameFirePanel.Instance.OnSuccessUI();
         }
-        GameFirePanel.Instance.OnChengTuoLtoNumber();
+        GameFirePanel.Instance.OnChangeTuoLuoNumber();
     }
 }

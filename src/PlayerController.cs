@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
         atCount = 0;
 
         //创建玩家数据
-        OnCreterPlayer();
+        OnCreatePlayer();
         // Enemies appear over time; atCount rises with each one, and GameLink polls it. A wave
         // still spawning from the last match is stopped first.
         StopAllCoroutines();
@@ -82,7 +82,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// 生成玩家
     /// </summary>
-    public void OnCreterPlayer()
+    public void OnCreatePlayer()
     {
         
         // Only one player exists per match; the upgrade effect parented to it is destroyed too, so

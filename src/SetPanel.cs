@@ -32,7 +32,7 @@ public class SetPanel : BasePanel {
                 PlayerPrefs.SetInt(DataEvents.Data_audio_state, 1);
             }
             // Updates the button look and starts or stops the sound right away.
-            OnChengAudioVitate();
+            OnChangeAudioVitate();
         });
         btn_vitate.onClick.Add(()=> {
             if (PlayerPrefs.GetInt(DataEvents.Data_vitate_state) == 1)
@@ -43,20 +43,20 @@ public class SetPanel : BasePanel {
             {
                 PlayerPrefs.SetInt(DataEvents.Data_vitate_state, 1);
             }
-            OnChengAudioVitate();
+            OnChangeAudioVitate();
         });
     }
 
     protected override void OnShown()
     {
         OnScaleShow();
-        OnChengAudioVitate();
+        OnChangeAudioVitate();
     }
 
     /// <summary>
     /// 改变音效和震动
     /// </summary>
-    private void OnChengAudioVitate()
+    private void OnChangeAudioVitate()
     {
         if (PlayerPrefs.GetInt(DataEvents.Data_audio_state) == 1)
         {

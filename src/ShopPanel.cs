@@ -64,32 +64,32 @@ public class ShopPanel : BasePanel
     {
         this.contentPane.GetChild("btn_gold").asButton.title = DataManager.GetChangeGold(0).ToString();
         // The controller page is 0-based and top ids start at 1, so page 0 is id 1.
-        int _tuluoId = this.c1.selectedIndex + 1;
-        Debug.Log("_tuluoId==="+ _tuluoId);
-        TuoLuoBase _tuoLuoBase = DataManager.cfg_tuoluobase_list[_tuluoId];
+        int _tuoluoId = this.c1.selectedIndex + 1;
+        Debug.Log("_tuoluoId==="+ _tuoluoId);
+        TuoLuoBase _tuoLuoBase = DataManager.cfg_tuoluobase_list[_tuoluoId];
 
         // Page 3 marks the top in use. Other tops show their saved state: 0 locked, 1 owned, 2 on
         // trial.
-        if (_tuluoId == GameManager.Instance.selectTuoLuoId)
+        if (_tuoluoId == GameManager.Instance.selectTuoLuoId)
         {
             this.c_buy.selectedIndex = 3;
         }
         else
         {
-            this.c_buy.selectedIndex = PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + _tuluoId);
+            this.c_buy.selectedIndex = PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + _tuoluoId);
         }
         
         // The buy button stays visible for trial tops, because trial does not mean owned.
-        this.btn_buy.visible = (PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + _tuluoId) != 1);
+        this.btn_buy.visible = (PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + _tuoluoId) != 1);
         // Set replaces the handler, so each tap uses the top that is shown now.
         this.btn_ads.onClick.Set(() =>
         {
             // Trying a top needs the one before it to be owned.
-            if (PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + (_tuluoId - 1)) == 1)
+            if (PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + (_tuoluoId - 1)) == 1)
             {
                 Debug.Log("看广告获取用户");
                 // The id is saved here because the ad finishes later, in OnFinishAds.
-                _adsSelectID = _tuluoId;
+                _adsSelectID = _tuoluoId;
                 AdsManager.Instance.GameShowReward(AdsEvents.Ads_shop_tuoluo);
             }
             else
@@ -100,14 +100,14 @@ public class ShopPanel : BasePanel
         this.btn_buy.title = _tuoLuoBase.Gold.ToString();
         this.btn_buy.onClick.Set(() =>
         {
-            if (PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + (_tuluoId - 1)) == 1)
+            if (PlayerPrefs.GetInt(DataEvents.TuoLuoShopId_ + (_tuoluoId - 1)) == 1)
             {
                 GameManager.Instance.audioSourceManager.OnPlayClip("Audio/buy", 100);
                 OnSendTipBoxUI("购买成功");
                 // The price is taken off the total here.
                 DataManager.GetChangeGold(-_tuoLuoBase.Gold);
                 Debug.Log("购买陀螺");
-                PlayerPrefs.SetInt(DataEvents.TuoLuoShopId_ + _tuluoId, 1);
+                PlayerPrefs.SetInt(DataEvents.TuoLuoShopId_ + _tuoluoId, 1);
                 // Redraws the icon colour, which is black while the state is 0.
                 tuoluo_list.RefreshVirtualList();
                 OnSelectTuoLuo();
@@ -119,10 +119,10 @@ public class ShopPanel : BasePanel
         });
         this.btn_use.onClick.Set(() =>
         {
-            Debug.Log("使用陀螺==="+ _tuluoId);
-            GameManager.Instance.selectTuoLuoId = _tuluoId;
-            PlayerPrefs.SetInt(DataEvents.SelectTuoLuoId, _tuluoId);
-            MainPanel.Instance.OnCreatePlayer(_tuluoId);
+            Debug.Log("使用陀螺==="+ _tuoluoId);
+            GameManager.Instance.selectTuoLuoId = _tuoluoId;
+            PlayerPrefs.SetInt(DataEvents.SelectTuoLuoId, _tuoluoId);
+            MainPanel.Instance.OnCreatePlayer(_tuoluoId);
             OnSendTipBoxUI("选择成功");
             OnSelectTuoLuo();
         });

@@ -5,7 +5,7 @@ public class MathChangeTests
     [Fact]
     public void GoldShowsInUnitsWithOneDecimal()
     {
-        Assert.Equal("12.3k", MathChange.OnChangeGlodNumber("12345"));
+        Assert.Equal("12.3k", MathChange.OnChangeGoldNumber("12345"));
     }
 
     [Theory]
@@ -16,6 +16,6 @@ public class MathChangeTests
     [InlineData("1000000000000000000000000000000", "1000.0ae")]
     public void UnitsStartAboveTheirPowerAndDoNotRound(string total, string shown)
     {
-        Assert.Equal(shown, MathChange.OnChangeGlodNumber(total));
+        Assert.Equal(shown, MathChange.OnChangeGoldNumber(total));
     }
 }
