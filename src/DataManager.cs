@@ -104,8 +104,8 @@ public class DataManager
             var jsonAsset = (TextAsset)Resources.Load("DataConfigs/EnemyBase", typeof(TextAsset));
             if (jsonAsset.text != null)
             {
-                JsonConfigs penguinData = JsonConvert.DeserializeObject<JsonConfigs>(jsonAsset.text);
-                foreach (EnemyBase _data in penguinData.EnemyBase)
+                JsonConfigs configs = JsonConvert.DeserializeObject<JsonConfigs>(jsonAsset.text);
+                foreach (EnemyBase _data in configs.EnemyBase)
                 {
                     cfg_EnemyBase_list.Add(_data.ID, _data);
                 }
@@ -116,8 +116,8 @@ public class DataManager
             var jsonAsset = (TextAsset)Resources.Load("DataConfigs/NameBase", typeof(TextAsset));
             if (jsonAsset.text != null)
             {
-                JsonConfigs penguinData = JsonConvert.DeserializeObject<JsonConfigs>(jsonAsset.text);
-                foreach (NameBase _data in penguinData.NameBase)
+                JsonConfigs configs = JsonConvert.DeserializeObject<JsonConfigs>(jsonAsset.text);
+                foreach (NameBase _data in configs.NameBase)
                 {
                     cfg_nameBase_list.Add(_data.ID, _data);
                 }
@@ -128,8 +128,8 @@ public class DataManager
             var jsonAsset = (TextAsset)Resources.Load("DataConfigs/TuoLuoBase", typeof(TextAsset));
             if (jsonAsset.text != null)
             {
-                JsonConfigs penguinData = JsonConvert.DeserializeObject<JsonConfigs>(jsonAsset.text);
-                foreach (TuoLuoBase _data in penguinData.TuoLuoBase)
+                JsonConfigs configs = JsonConvert.DeserializeObject<JsonConfigs>(jsonAsset.text);
+                foreach (TuoLuoBase _data in configs.TuoLuoBase)
                 {
                     cfg_tuoluobase_list.Add(_data.ID, _data);
                 }

@@ -69,8 +69,8 @@ public class GameFirePanel : BasePanel
         {
             fire_number = PlayerController.GetInstance().fire_enemy_number;
             // Capped at 11, so the 12th and later kills reuse the kill11 icon.
-            int vv = fire_number > 11 ? 11 : fire_number;
-            contentPane.GetChild("n5").asButton.icon = ResPath.Res_Common + "kill" + vv;
+            int number = fire_number > 11 ? 11 : fire_number;
+            contentPane.GetChild("n5").asButton.icon = ResPath.Res_Common + "kill" + number;
             t_up.Play();
         }
     }

@@ -109,18 +109,18 @@ public class MoveEnemy : MonoBehaviour
                 enemy_or_player = 1;
                 // Stops this enemy's own move only; other enemies' moves and camera moves go on.
                 DOTween.Kill(transform);
-                Vector3 ss = transform.position - collision.contacts[0].point;
-                Direction = ss;
-                ss.y = 0;
+                Vector3 push = transform.position - collision.contacts[0].point;
+                Direction = push;
+                push.y = 0;
                 float f = 1.5f;
                 // The push scales with the player's growing attack. For example, attack 2 × 1.5
                 // gives an impulse of 3 on the enemy. The player gets houzuili × 1.5 in the
                 // opposite direction.
                 float buli = PlayerController.GetInstance().player_attack * f;
-                transform.GetComponent<Rigidbody>().AddForce(ss.normalized * buli, ForceMode.Impulse);
+                transform.GetComponent<Rigidbody>().AddForce(push.normalized * buli, ForceMode.Impulse);
 
                 float fanzuoyong = PlayerController.GetInstance().player_houzuili * f;
-                PlayerController.GetInstance().player.GetComponent<Rigidbody>().AddForce(-ss.normalized * fanzuoyong, ForceMode.Impulse);
+                PlayerController.GetInstance().player.GetComponent<Rigidbody>().AddForce(-push.normalized * fanzuoyong, ForceMode.Impulse);
                 //系统默认可以无缝衔接推动玩家  因为0代表一直碰撞  但是不能直接添加 还是需要延迟
                 isMove = false;
                 // Movement resumes 0.3 seconds later. The true flag makes the delay ignore
@@ -129,9 +129,9 @@ public class MoveEnemy : MonoBehaviour
                 {
                     isMove = true;
                 }, true);
-                GameObject game = Instantiate(Resources.Load<GameObject>("Effects/Fire1"));
-                game.transform.position = collision.contacts[0].point;
-                Destroy(game, 1f);
+                GameObject effect = Instantiate(Resources.Load<GameObject>("Effects/Fire1"));
+                effect.transform.position = collision.contacts[0].point;
+                Destroy(effect, 1f);
                 VibrationManger.GetInstance().TriggerVibrate();
             }
             else if (collision.collider.tag == "Enemy")
@@ -150,9 +150,9 @@ public class MoveEnemy : MonoBehaviour
                     isMove = true;
                 }, true);
                 VibrationManger.GetInstance().TriggerVibrate();
-                GameObject game = Instantiate(Resources.Load<GameObject>("Effects/Fire2"));
-                game.transform.position = collision.contacts[0].point;
-                Destroy(game, 1f);
+                GameObject effect = Instantiate(Resources.Load<GameObject>("Effects/Fire2"));
+                effect.transform.position = collision.contacts[0].point;
+                Destroy(effect, 1f);
             }
             // A separate check, so landing on the Plane counts as death whatever else was hit.
             if (collision.collider.tag == "Plane")
@@ -175,9 +175,9 @@ public class MoveEnemy : MonoBehaviour
             // twice. Any trigger kills, whatever its tag.
             GetComponent<SphereCollider>().enabled = false;
             DOTween.Kill(transform);
-            GameObject game = Instantiate(Resources.Load<GameObject>("Effects/Die"));
-            game.transform.position = transform.position + new Vector3(0, 0.5f, 0);
-            Destroy(game, 2f);
+            GameObject effect = Instantiate(Resources.Load<GameObject>("Effects/Die"));
+            effect.transform.position = transform.position + new Vector3(0, 0.5f, 0);
+            Destroy(effect, 2f);
             CheckEnemyNumber();
             gameObject.SetActive(false);
 

@@ -119,10 +119,10 @@ public class PlayerController : MonoBehaviour
 
         player.transform.localScale = Vector3.one;
 
-       GameObject target = GameObject.Instantiate(Resources.Load<GameObject> ("Effects/TuoWei1"));
-        target.transform.SetParent(player.transform);
-        target.transform.localPosition = new Vector3(0,0.25f, 0);
-        target.transform.localScale = target.transform.localScale * 2;
+       GameObject trail = GameObject.Instantiate(Resources.Load<GameObject> ("Effects/TuoWei1"));
+        trail.transform.SetParent(player.transform);
+        trail.transform.localPosition = new Vector3(0,0.25f, 0);
+        trail.transform.localScale = trail.transform.localScale * 2;
 
         GameObject headBar = new GameObject("HeadBar");
         headBar.transform.SetParent(player.transform);
@@ -192,11 +192,11 @@ public class PlayerController : MonoBehaviour
             enemy.GetComponent<SphereCollider>().center = new Vector3(0, 0.5f, 0);
             enemy.GetComponent<SphereCollider>().radius = 0.5f;
 
-            GameObject listIcon = Instantiate(Resources.Load("NewPrefabs/" + res_path, typeof(GameObject))) as GameObject;
-            listIcon.transform.SetParent(enemy.transform);
-            listIcon.AddComponent<AutoRotate>().z = 500;
-            listIcon.transform.localPosition = Vector3.zero;
-            listIcon.transform.localScale = Vector3.one*2;
+            GameObject model = Instantiate(Resources.Load("NewPrefabs/" + res_path, typeof(GameObject))) as GameObject;
+            model.transform.SetParent(enemy.transform);
+            model.AddComponent<AutoRotate>().z = 500;
+            model.transform.localPosition = Vector3.zero;
+            model.transform.localScale = Vector3.one*2;
             
             // The spawn point is random and may repeat; the enemy starts 1 unit above it.
             enemy.transform.position = list_vec[Random.Range(0, list_vec.Count)] + new Vector3(0, 1, 0);
@@ -204,10 +204,10 @@ public class PlayerController : MonoBehaviour
             enemy.transform.localScale = Vector3.one;
             enemy.AddComponent<MoveEnemy>();
 
-            GameObject target = GameObject.Instantiate(Resources.Load<GameObject>("Effects/TuoWei2"));
-            target.transform.SetParent(enemy.transform);
-            target.transform.localPosition = new Vector3(0, 0.2f, 0);
-            target.transform.localScale = target.transform.localScale * 2;
+            GameObject trail = GameObject.Instantiate(Resources.Load<GameObject>("Effects/TuoWei2"));
+            trail.transform.SetParent(enemy.transform);
+            trail.transform.localPosition = new Vector3(0, 0.2f, 0);
+            trail.transform.localScale = trail.transform.localScale * 2;
 
 
             GameObject headBar = new GameObject("HeadBar");
