@@ -18,7 +18,7 @@ public class AdsManager : MonoBehaviour
         // A later AdsManager's Awake replaces this reference. The object survives scene loads.
         Instance = this;
         //初始化SDK
-        HFMob.Init((OnFancyMobInitialized));
+        HFMob.Init(OnFancyMobInitialized);
         DontDestroyOnLoad(this.gameObject);
     }
     void Start()

@@ -78,8 +78,7 @@ public class CameraManager : MonoBehaviour
             Debug.Log("<color=red>战斗初始化位置=========</color>");
         });
         // Resets the field of view to 60.
-        CameraMain.GetComponent<Camera>().DOFieldOfView(60, 0.1f).OnComplete(()=>{
-        }); ;
+        CameraMain.GetComponent<Camera>().DOFieldOfView(60, 0.1f);
     }
  
 }

@@ -83,7 +83,7 @@ public class GameFirePanel : BasePanel
         // takes about 0.6 s of real time.
         Time.timeScale = 0.5f;
 
-        GameObject obj_effect = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Effects/success_effect"));
+        GameObject obj_effect = GameObject.Instantiate(Resources.Load<GameObject>("Effects/success_effect"));
         obj_effect.transform.position = PlayerController.GetInstance().player.transform.position + new Vector3(0, 1, -0.6f);
 
         GameManager.Instance.audioSourceManager.ChangeVolume(50);

@@ -30,7 +30,7 @@ public static class MathChange
         {
             // Digits before the point = length - (zeros of the unit). Then one decimal is kept,
             // with no rounding.
-            int _ae = big.ToString().Length - (("1000000000000000000000000000").ToString().Length - 1);
+            int _ae = big.ToString().Length - ("1000000000000000000000000000".Length - 1);
             return big.ToString().Insert(_ae, ".").Substring(0, _ae + 2) + "ae";
         }
         else if (big > BigInteger.Parse("1000000000000000000000000"))

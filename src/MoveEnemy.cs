@@ -138,8 +138,7 @@ public class MoveEnemy : MonoBehaviour
             {
                 enemy_or_player = 0;
                 DOTween.Kill(transform);
-                Vector3 ss = transform.position - collision.contacts[0].point;
-                Direction = ss;
+                Direction = transform.position - collision.contacts[0].point;
                 Direction.y = 0;
                 float f = 2.6f;
                 transform.GetComponent<Rigidbody>().AddForce(Direction.normalized * f, ForceMode.Impulse);

@@ -102,7 +102,7 @@ public class PlayerController : MonoBehaviour
         player.tag = "Player";
         player.AddComponent<PlayerColl>();
         // The prefab path comes from the config ID; ID 3 loads "NewPrefabs/tuoluo3".
-        GameObject res = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("NewPrefabs/tuoluo"+ tuoLuoBase.ID ));
+        GameObject res = GameObject.Instantiate(Resources.Load<GameObject>("NewPrefabs/tuoluo"+ tuoLuoBase.ID ));
         res.transform.SetParent(player.transform);
         res.transform.localPosition = Vector3.zero;
         // Only the visual child spins; the root's Rigidbody has rotation frozen so the physics
@@ -264,7 +264,7 @@ public class PlayerController : MonoBehaviour
     {
         if(shengji_effect == null)
         {
-            shengji_effect = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Effects/Shengji"));
+            shengji_effect = GameObject.Instantiate(Resources.Load<GameObject>("Effects/Shengji"));
             shengji_effect.transform.SetParent(player.transform);
             shengji_effect.transform.localPosition = Vector3.zero+new Vector3(0,0.7f,0);
             shengji_effect.SetActive(false);

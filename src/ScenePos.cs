@@ -26,10 +26,9 @@ public class ScenePos : MonoBehaviour
     {
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform chil = transform.GetChild(i).transform;
             // World positions are captured once and appended to the serialized list. Moving the
             // children later changes nothing.
-            list_vec.Add(chil.position);
+            list_vec.Add(transform.GetChild(i).position);
         }
     }
 
