@@ -65,7 +65,7 @@ public class ShopPanel : BasePanel
         this.contentPane.GetChild("btn_gold").asButton.title = DataManager.GetChangeGold(0).ToString();
         // The controller page is 0-based and top ids start at 1, so page 0 is id 1.
         int _tuoluoId = this.c1.selectedIndex + 1;
-        Debug.Log("_tuoluoId==="+ _tuoluoId);
+        Debug.Log("_tuluoId==="+ _tuoluoId);
         TuoLuoBase _tuoLuoBase = DataManager.cfg_tuoluobase_list[_tuoluoId];
 
         // Page 3 marks the top in use. Other tops show their saved state: 0 locked, 1 owned, 2 on
